@@ -143,6 +143,7 @@ namespace RalveBex
                 writerFileStream.Close();
                 return IsSuccess;
             }
+            writerFileStream.Close();
             return false;
         }
 
