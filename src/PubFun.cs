@@ -179,17 +179,16 @@ namespace RalveBex
         }
 
         //將對象的字段名和值拼接成字符串
-        public static string mtstr(object jj)
+        public static string mtstr(object obj)
         {
-            Type type = jj.GetType();          
-            FieldInfo[] FI = type.GetFields();
+            FieldInfo[] FI = obj.GetType().GetFields();
             string mt = "";
             for (int i = 0; i < FI.Length; i++)
             {
                 mt += FI[i].Name;
-                if (FI[i].GetValue(jj).GetType().Name == "Char[]")
+                if (FI[i].GetValue(obj).GetType().Name == "Char[]")
                 {
-                    char[] t2 = (char[])FI[i].GetValue(jj);
+                    char[] t2 = (char[])FI[i].GetValue(obj);
                     for (int j = 0; j < t2.Length; j++)
                     {
                         if (t2[j] == '\0')
@@ -202,9 +201,9 @@ namespace RalveBex
                         }
                     }
                 }
-                else if (FI[i].GetValue(jj).GetType().Name == "Char")
+                else if (FI[i].GetValue(obj).GetType().Name == "Char")
                 {
-                    char t1 = (char)FI[i].GetValue(jj);
+                    char t1 = (char)FI[i].GetValue(obj);
                     if (t1 == '\0')
                     {
                         mt += ".";
@@ -214,13 +213,13 @@ namespace RalveBex
                         mt += t1.ToString();
                     }
                 }
-                else if (FI[i].GetValue(jj).GetType().Name == "Double")
+                else if (FI[i].GetValue(obj).GetType().Name == "Double")
                 {
-                    mt += Convert.ToDouble(FI[i].GetValue(jj)).ToString().PadLeft(8, '0');
+                    mt += Convert.ToDouble(FI[i].GetValue(obj)).ToString().PadLeft(8, '0');
                 }
                 else
                 {
-                    mt += Convert.ToDouble(FI[i].GetValue(jj)).ToString().PadLeft(8, '0');
+                    mt += Convert.ToDouble(FI[i].GetValue(obj)).ToString().PadLeft(8, '0');
                 }
             }
             return mt;
