@@ -20,8 +20,8 @@ namespace RalveBex
         {
             lock (GlobalParamb.ConcernList)
             {
-                int get = GlobalParamb.ConcernList.FindIndex(x => x.InstrumentID == InstrumentID);
-                if (get < 0)
+                int index = GlobalParamb.ConcernList.FindIndex(x => x.InstrumentID == InstrumentID);
+                if (index < 0)
                 {
                     ConcernState cc = new ConcernState(false);
                     cc.InstrumentID = InstrumentID;
