@@ -25,8 +25,8 @@ namespace RalveBex
                 File.Delete(filepath);      //每次重写合约文件
             }
             PubFun.WriteObj(GlobalParamb.Instruments, filepath, 1);
-            List<object> List1 = (List<object>)PubFun.ReadObj(filepath, PubFun.ObjectToBytes(GlobalParamb.Instruments[0]).Length);
-            foreach (object Obj in List1)
+            List<object> ObjList = (List<object>)PubFun.ReadObj(filepath, PubFun.ObjectToBytes(GlobalParamb.Instruments[0]).Length);
+            foreach (object Obj in ObjList)
             {
                 Console.WriteLine(PubFun.mtstr(Obj));
             }

@@ -159,7 +159,7 @@ namespace RalveBex
                 return null;
             }
             FileStream readerFileStream = new FileStream(filepath, FileMode.Open);
-            List<object> List1 = new List<object>();
+            List<object> ObjList = new List<object>();
             try
             {
                 while (readerFileStream.Position < readerFileStream.Length)
@@ -168,14 +168,14 @@ namespace RalveBex
                     readerFileStream.Read(Bytes, 0, Len);//循环读取，每次读取一条数据
                     object Obj = BytesToObject(Bytes);
                     if (Obj == null) { break; }
-                    List1.Add(Obj);
+                    ObjList.Add(Obj);
                 }
             }
             catch (Exception)
             {
             }
             readerFileStream.Close();
-            return List1;
+            return ObjList;
         }
 
         //將對象的字段名和值拼接成字符串
