@@ -188,29 +188,29 @@ namespace RalveBex
                 mt += FI[i].Name;
                 if (FI[i].GetValue(obj).GetType().Name == "Char[]")
                 {
-                    char[] t2 = (char[])FI[i].GetValue(obj);
-                    for (int j = 0; j < t2.Length; j++)
+                    char[] chars = (char[])FI[i].GetValue(obj);
+                    for (int j = 0; j < chars.Length; j++)
                     {
-                        if (t2[j] == '\0')
+                        if (chars[j] == '\0')
                         {
                             mt += ".";
                         }
                         else
                         {
-                            mt += t2[j].ToString();
+                            mt += chars[j].ToString();
                         }
                     }
                 }
                 else if (FI[i].GetValue(obj).GetType().Name == "Char")
                 {
-                    char t1 = (char)FI[i].GetValue(obj);
-                    if (t1 == '\0')
+                    char ch = (char)FI[i].GetValue(obj);
+                    if (ch == '\0')
                     {
                         mt += ".";
                     }
                     else
                     {
-                        mt += t1.ToString();
+                        mt += ch.ToString();
                     }
                 }
                 else if (FI[i].GetValue(obj).GetType().Name == "Double")
